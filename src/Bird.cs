@@ -272,7 +272,7 @@ public class Bird : MonoBehaviour
 			return;
 
 		// game over when you hit an obstacle while not enlarged or you hit scenery
-		if (GameControl.instance.CurrentPowerup != PowerupController.POWERUP.ENLARGE || other.gameObject.tag == "Scenery")
+		if (GameControl.instance.CurrentPowerup != GameControl.PowerUp.ENLARGE || other.gameObject.tag == "Scenery")
 		{
 			birdSound.Play(BirdSound.SOUND.HIT);
 			OnEnlarge(false);

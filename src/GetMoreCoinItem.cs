@@ -36,6 +36,8 @@ public class GetMoreCoinItem : MonoBehaviour {
         {
             coin_text.text = coins + string.Empty;
         }
+
+        SetAvailibility();
     }
 
     /// <summary>
@@ -43,7 +45,7 @@ public class GetMoreCoinItem : MonoBehaviour {
     /// </summary>
     void SetAvailibility()
     {
-        if (getMoreCoinsType == ShopScreen.GET_MORE_COINS.LIKE)
+        if (getMoreCoinsType == ShopScreen.GET_MORE_COINS.FB_LIKE)
         {
             if (PlayerData.LIKE_REWARD)
                 gameObject.SetActive(false);

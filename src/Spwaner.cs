@@ -135,7 +135,7 @@ public class Spwaner : MonoBehaviour
                 obstacle.transform.rotation = Quaternion.identity;
                 obstacle.transform.position = new Vector3(spawnXPosition, yPosition);
                 obstacle.SetActive(true);
-                if (GameControl.instance.CurrentPowerup == PowerupCollider.PowerUpType.NONE)
+                if (GameControl.instance.CurrentPowerup == GameControl.PowerUp.NONE)
                     item.SetRigidBodyMass(true);
                 item.MakeTiles();
 
@@ -204,7 +204,7 @@ public class Spwaner : MonoBehaviour
 
     private float GetYPosition(ObjectPool.ITEMS obstacle)
     {
-        if ((int)obstacle == (int)ObjectPool.ITEMS.DOUBLE_COLUMN ||
+        if ((int)obstacle == (int)ObjectPool.ITEMS.COLUMN ||
             obstacle == ObjectPool.ITEMS.COLUMN_MOVE)
             return Random.Range(-1.41f, 2.04f);
         else if (obstacle == ObjectPool.ITEMS.COLUMN_SINGLE)
