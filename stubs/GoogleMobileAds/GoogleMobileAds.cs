@@ -4,6 +4,8 @@
 using System;
 using UnityEngine;
 
+#pragma warning disable CS0067 // the events the ads script subscribes to that no stand-in ad raises
+
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds

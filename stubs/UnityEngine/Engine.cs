@@ -300,7 +300,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsNotSerialized)
+            if (f.IsStatic || f.IsDefined(typeof(NonSerializedAttribute), false))
                 return false;
             if (f.DeclaringType.Assembly == typeof(Engine).Assembly)
                 return f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(MonoBehaviour) && f.DeclaringType != typeof(Transform);
