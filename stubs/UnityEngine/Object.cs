@@ -140,6 +140,11 @@ namespace UnityEngine
             return Engine.objects.FirstOrDefault(g => !g.destroyed && g.wasActive && g.tagValue == tag);
         }
 
+        public static GameObject Find(string name)
+        {
+            return Engine.objects.FirstOrDefault(g => !g.destroyed && g.wasActive && g.name == name);
+        }
+
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.objects.Where(g => !g.destroyed && g.wasActive && g.tagValue == tag).ToArray();
