@@ -261,4 +261,247 @@ public class JobTests
         Assert.Contains("[Shop]", Play.Do("click Pause", "click Main Menu", "wait 1.2", "look"));
         Assert.False(GameControl._gameStarted);
     }
+
+    static string Shop(int coins)
+    {
+        PlayerData.COINS = coins;
+        Play.Home();
+        return Play.Do("click Shop", "wait 1.2", "look");
+    }
+
+    [Fact]
+    public void Job11_TheShopShowsCoinsAndSwitchesTabs()
+    {
+        Play.Fresh();
+        string shop = Shop(250);
+        Assert.Contains("Coins: 250", shop);
+        Assert.Contains("[Upgrade GHOST]", shop);
+        Assert.DoesNotContain("[Bird FLAPPY]", shop);
+        Assert.Null(GameObject.Find("Powerups Line"));
+        Assert.NotNull(GameObject.Find("Birds Line"));
+
+        string birds = Play.Do("click Birds", "look");
+        Assert.Contains("[Bird FLAPPY]", birds);
+        Assert.DoesNotContain("[Upgrade GHOST]", birds);
+        Assert.Null(GameObject.Find("Birds Line"));
+        Assert.NotNull(GameObject.Find("Powerups Line"));
+        Assert.Contains("[Buy BOOST]", Play.Do("click Items", "look"));
+
+        string home = Play.Do("click Back", "wait 0.1", "look");
+        Assert.DoesNotContain("Shop Title", home);
+        Assert.Contains("[Play]", home);
+    }
+
+    [Fact]
+    public void Job12_UpgradesRaiseTheLevelForTheirPrice()
+    {
+        Play.Fresh();
+        PlayerData.SaveCurrentUpgradeID("ENLARGE", 3);
+        PlayerData.SaveCurrentUpgradeID("COIN_MULTIPLIER", 3);
+        string shop = Shop(400);
+        Assert.Contains("Desc GHOST: Ghost lasts 7 seconds", shop);
+        Assert.Contains("Price GHOST: 400", shop);
+        Assert.Contains("Desc ENLARGE: Powerup fully upgraded", shop);
+        Assert.Contains("State ENLARGE: Disable", shop);
+        Assert.Contains("State COIN_MULTIPLIER: Maxed", shop);
+
+        string upgraded = Play.Do("click Upgrade GHOST", "look");
+        Assert.Equal(1, PlayerData.GetCurrentUpgradeID("GHOST"));
+        Assert.Equal(7, PlayerData.GetCurrentUpgradeValue("GHOST"));
+        Assert.Equal(0, PlayerData.COINS);
+        Assert.Contains("Desc GHOST: Ghost lasts 9 seconds", upgraded);
+        Assert.Contains("Price GHOST: 1000", upgraded);
+
+        Assert.Contains("[Buy Yes]", Play.Do("click Upgrade GHOST", "look"));
+        Assert.Equal(1, PlayerData.GetCurrentUpgradeID("GHOST"));
+        Assert.Contains("State ENLARGE: Enable", Play.Do("click Use ENLARGE", "look"));
+        Assert.False(PlayerData.IsUpgradeActive("ENLARGE"));
+    }
+
+    [Fact]
+    public void Job13_ABirdIsBoughtAndChosen()
+    {
+        Play.Fresh();
+        Shop(1000);
+        string bought = Play.Do("click Birds", "click Bird FLAPPY", "look");
+        Assert.Contains("State FLAPPY: ON", bought);
+        Assert.Contains("State DAPPY: OFF", bought);
+        Assert.Contains("skin FLAPPY", bought);
+        Assert.Equal(0, PlayerData.COINS);
+
+        Assert.Contains("skin DAPPY", Play.Do("click Bird DAPPY", "look"));
+        Assert.Contains("[Buy Yes]", Play.Do("click Bird PYRO", "look"));
+        Assert.False(PlayerData.IsBirdPurchased("PYRO"));
+    }
+
+    [Fact]
+    public void Job14_ItemsAreBoughtForTheirPrices()
+    {
+        Play.Fresh();
+        Shop(2500);
+        string items = Play.Do("click Items", "click Buy AUTO_REVIVE", "click Buy BOOST", "click Buy MEGA_BOOST", "look");
+        Assert.Contains("Count MEGA_BOOST: 1", items);
+        Assert.Equal(0, PlayerData.COINS);
+        Assert.Contains("[Buy Yes]", Play.Do("click Buy BOOST", "look"));
+        foreach (string item in new[] { "AUTO_REVIVE", "BOOST", "MEGA_BOOST" })
+            Assert.Equal(1, PlayerData.GetSpecialItemCount(item));
+    }
+
+    [Fact]
+    public void Job15_CoinPacksAskTheStoreWhichAnswersUnpaid()
+    {
+        Play.Fresh();
+        Shop(0);
+        string more = Play.Do("click Upgrade GHOST", "click Buy Yes", "look");
+        Assert.Contains("More Title: Get more coins", more);
+        Assert.Contains("Pack Coins coins_small: 1000", more);
+        Assert.Contains("Pack Price coins_small: $0.99", more);
+
+        Assert.Contains("Message: Purchase failed", Play.Do("click Pack coins_small", "look"));
+        Assert.Equal(0, PlayerData.COINS);
+        SmartIAPListener.INSTANCE.ApproveNextPurchase();
+        string paid = Play.Do("click OK", "click Pack coins_medium", "look");
+        Assert.Contains("Message: 6000 coins added", paid);
+        Assert.Contains("Coins: 6000", paid);
+        Assert.Equal(6000, PlayerData.COINS);
+    }
+
+    [Fact]
+    public void Job16_RemovingAdsNeedsAPaidPurchase()
+    {
+        Play.Fresh();
+        Shop(0);
+        Assert.Contains("Message: Purchase failed", Play.Do("click Remove Ads", "look"));
+        Assert.True(PlayerData.ADS);
+
+        SmartIAPListener.INSTANCE.ApproveNextPurchase();
+        string removed = Play.Do("click OK", "click Remove Ads", "look");
+        Assert.Contains("Message: Ads are removed", removed);
+        Assert.Contains("ad: banner hidden", removed);
+        Assert.DoesNotContain("[Remove Ads]", removed);
+        Assert.False(PlayerData.ADS);
+    }
+
+    [Fact]
+    public void Job17_TheDailyBonusPaysEachDayOnce()
+    {
+        Play.Fresh();
+        StartRun();
+        string first = Play.Do("wait 3", "look");
+        Assert.Contains("Daily Title: Daily bonus", first);
+        Assert.Single(first.Split('\n'), line => line == "[Get]");
+
+        Assert.Contains("Claimed: claimed", Play.Do("click Get", "look"));
+        Assert.Equal(50, PlayerData.COINS);
+        Assert.False(Engine.Click("Get"));
+        Assert.DoesNotContain("Daily Title", Play.Do("click Cross", "look"));
+
+        PlayerData.LAST_PLAYED -= 1440;
+        string next = Play.Do("click Restart", "wait 1.2", "click Start", "wait 3", "look");
+        Assert.Equal(2, PlayerData.DAY_COUNT);
+        Assert.Contains("Claimed: claimed", next);
+        Assert.Contains("Ready: ready", next);
+        Play.Do("click Get");
+        Assert.Equal(150, PlayerData.COINS);
+    }
+
+    [Fact]
+    public void Job18_AReviewSavesTheRewardPaidOnComingBack()
+    {
+        Play.Fresh();
+        Play.Home();
+        Assert.Contains("[Review Yes]", Play.Look());
+
+        string review = Play.Do("click Review Yes");
+        Assert.Contains("open https://play.google.com/store/apps/details?id=com.zalnodor.Super.DappyBird", review);
+        Assert.Equal(5000, PlayerData.SHARE);
+        Assert.True(PlayerData.REVIEW);
+
+        Assert.Contains("Message: 5000 coins added", Play.Do("background", "foreground", "look"));
+        Assert.Equal(5000, PlayerData.COINS);
+        Assert.Equal(0, PlayerData.SHARE);
+    }
+
+    [Fact]
+    public void Job19_AdsShowWhenDueAndNotOnceRemoved()
+    {
+        Play.Fresh();
+        PlayerData.PLAY_COUNT = 6;
+        StartRun();
+        Assert.Contains("ad: interstitial shown", Play.Do("wait 3"));
+        Assert.Equal(1, PlayerData.WHICH_AD);
+        Assert.Equal(0, PlayerData.SHOW_AD);
+
+        Play.Fresh();
+        StartRun();
+        AdmobManager.INSTANCE.ShowInterstitial();
+        Assert.Contains("Paused: PAUSED", Play.Look());
+
+        Play.Fresh();
+        PlayerData.ADS = false;
+        PlayerData.PLAY_COUNT = 6;
+        StartRun();
+        Play.Do("wait 3");
+        Assert.DoesNotContain("ad:", Play.All);
+    }
+
+    [Fact]
+    public void Job20_PlayGamesSignsInPostsAndShows()
+    {
+        Play.Fresh();
+        PlayerData.HIGHEST_SCORE = 5;
+        PlayerData.CompletedAchivements = "YOUR_ACHIEVEMENT_ID_SCORE_100";
+        Play.Home();
+        Assert.DoesNotContain("signed in", Play.All);
+
+        string shown = Play.Do("click Achievements", "wait 1");
+        Assert.Contains("Play Games: signed in", shown);
+        Assert.Contains("Play Games achievements:", shown);
+        Assert.Contains("Play Games: score 5 posted", shown);
+        Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_SCORE_100 posted", shown);
+        Assert.True(PlayerData.LOGIN);
+
+        Play.Launch();
+        Assert.Contains("Play Games: signed in", Play.Do("wait 0.1"));
+        Play.Do("wait 1.5", "click Play", "wait 1.2", "click Start");
+        string over = Play.Do("wait 3");
+        Assert.DoesNotContain("score 0 posted", over);
+        Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_NOOB posted", over);
+        Assert.Contains("Play Games leaderboard:", Play.Do("click Feats"));
+    }
+
+    [Fact]
+    public void Job21_SoundOffSilencesEverySound()
+    {
+        Play.Fresh();
+        Play.Home();
+        Assert.Contains("Sound: Sound off", Play.Do("click Sound", "look"));
+        Assert.False(PlayerData.SOUND);
+
+        Play.Place(ObjectPool.ITEMS.LAZER_01, Play.Bird.position.x + 10, 0);
+        string silent = Play.Do("wait 1", "click Play", "wait 1.2", "click Start", "tap", "wait 3");
+        Assert.DoesNotContain("sound:", silent);
+
+        Assert.Contains("sound: click", Play.Do("click Menu", "wait 1.2", "click Sound"));
+        Play.Place(ObjectPool.ITEMS.LAZER_01, Play.Bird.position.x + 10, 0);
+        Assert.Contains("sound: laser", Play.Do("wait 2"));
+    }
+
+    [Fact]
+    public void Job22_ProgressIsThereAfterAStartAgain()
+    {
+        Play.Fresh();
+        Shop(1900);
+        Play.Do("click Upgrade SHRINK", "click Birds", "click Bird RIBBON", "click Items", "click Buy BOOST", "click Back", "click Sound");
+        Engine.Command("quit");
+
+        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        Play.Home();
+        string again = Play.Look();
+        Assert.Contains("skin RIBBON", again);
+        Assert.Contains("coins 0", again);
+        Assert.Contains("Sound: Sound off", again);
+        Assert.Equal(1, PlayerData.GetCurrentUpgradeID("SHRINK"));
+        Assert.Equal(1, PlayerData.GetSpecialItemCount("BOOST"));
+    }
 }
