@@ -50,6 +50,15 @@ static class Play
 
     public static string Look() { return Do("look"); }
 
+    /// <summary>What a call into the game printed, with one frame after it.</summary>
+    public static string During(Action action)
+    {
+        int start = output.ToString().Length;
+        action();
+        Engine.Frame();
+        return output.ToString().Substring(start);
+    }
+
     public static string All { get { return output.ToString(); } }
 
     public static Transform Bird { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
