@@ -559,9 +559,7 @@ namespace UnityEngine
     {
         internal static double scaledTime, realTime;
         public static float timeScale = 1;
-        public static float time { get { return (float)scaledTime; } }
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        public static float realtimeSinceStartup { get { return (float)realTime; } }
     }
 
     public static class Input
@@ -591,7 +589,7 @@ namespace UnityEngine
         public static void LogException(Exception e) { Engine.Out.WriteLine("exception: " + e); }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         Rect rect;
         bool rectSet;
@@ -55,13 +54,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
 
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = true;
-            PlayOneShot(clip);
-        }
+        public void Play() { PlayOneShot(clip); }
 
         /// <summary>The speaker: prints the clip. The scene's load frame plays nothing.</summary>
         public void PlayOneShot(AudioClip clip)
@@ -70,9 +63,9 @@ namespace UnityEngine
                 Engine.Out.WriteLine("sound: " + clip.name);
         }
 
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Pause() { }
+        public void UnPause() { }
+        public void Stop() { }
     }
 
     public class Animator : Behaviour
@@ -81,12 +74,10 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
     }
 
     public class SpriteRenderer : Behaviour
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 }

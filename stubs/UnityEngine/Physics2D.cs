@@ -9,7 +9,7 @@ using System.Linq;
 namespace UnityEngine
 {
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeAll = 7 }
 
     public enum ForceMode2D { Force, Impulse }
 
@@ -64,7 +64,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -149,8 +148,8 @@ namespace UnityEngine
                     continue;
                 }
                 var point = new Vector2((Math.Max(a.minX, b.minX) + Math.Min(a.maxX, b.maxX)) / 2, (Math.Max(a.minY, b.minY) + Math.Min(a.maxY, b.maxY)) / 2);
-                Engine.SendToObject(a.collider.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.collider.gameObject, collider = b.collider, contacts = new[] { new ContactPoint2D { point = point } } });
-                Engine.SendToObject(b.collider.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.collider.gameObject, collider = a.collider, contacts = new[] { new ContactPoint2D { point = point } } });
+                Engine.SendToObject(a.collider.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.collider.gameObject, contacts = new[] { new ContactPoint2D { point = point } } });
+                Engine.SendToObject(b.collider.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.collider.gameObject, contacts = new[] { new ContactPoint2D { point = point } } });
             }
         }
     }
