@@ -46,6 +46,8 @@ namespace UnityEngine
             suspended++;
             try { build(); }
             finally { suspended--; }
+            foreach (GameObject prefab in Resources.assets.Values.OfType<GameObject>())
+                MakeAsset(prefab);
             foreach (GameObject root in Roots())
                 Refresh(root);
             loading = false;
@@ -626,12 +628,13 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        /// <summary>Puts an asset under a name; a GameObject becomes a prefab that gets no messages.</summary>
+        /// <summary>Puts an asset under a name; a GameObject becomes a prefab that gets no messages
+        /// (once the scene that builds it is built).</summary>
         public static void Register(string name, Object asset)
         {
-            if (asset is GameObject go)
-                Engine.MakeAsset(go);
             assets[name] = asset;
+            if (asset is GameObject go && !Engine.loading)
+                Engine.MakeAsset(go);
         }
 
         public static T Load<T>(string path) where T : Object
