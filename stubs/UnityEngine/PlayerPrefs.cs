@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "DefaultCompany", "Game", "prefs");
+        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "unity3d", "DefaultCompany", "Game", "prefs");
         static Dictionary<string, (char, string)> values;
 
         /// <summary>The file the values are kept in; setting it reads that file next time.</summary>
