@@ -28,6 +28,7 @@ public class DragonNew : Obstacles
 
     void OnDisable()
     {
+        base.OnDisable();
         gameObject.transform.DOKill();
         GameControl.OnGameOver -= StopTween;
         UIController.OnPauseActive -= OnPauseActive;

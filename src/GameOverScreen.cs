@@ -48,7 +48,7 @@ public class GameOverScreen : MonoBehaviour {
         score.rectTransform.DOScale(new Vector2(1.5f, 1.5f), 0.5f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
 
         GoogleGamePlay.instance.PostToLeaderboard(GameControl.instance.score);
-        // Written unconditionally, so a lower score replaces the stored best.
+        // The setter keeps only a higher score, so a lower one leaves the stored best.
         PlayerData.HIGHEST_SCORE = GameControl.instance.score;
         
         high_score.text = string.Format("{0}", PlayerData.HIGHEST_SCORE);

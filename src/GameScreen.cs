@@ -126,8 +126,9 @@ public class GameScreen : MonoBehaviour {
         Color temp = pauseTitle.color;
         temp.a = 1;
         pauseTitle.color = temp;
-        // The fade loops forever and is never killed here, so each pause restarts it from full
-        // alpha.
+        // The fade loops forever; the last pause's fade is killed first, so each pause restarts it
+        // from full alpha.
+        pauseTitle.DOKill();
         pauseTitle.DOFade(0, 1).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
     }
 

@@ -63,7 +63,7 @@ public class MiniJsonObject
 	
 	public long GetField(string key, long fallback)
 	{
-		if(hash.ContainsKey(key))
+		if(hash != null && hash.ContainsKey(key))
 		{
 			return long.Parse(hash[key].ToString());
 		}
@@ -72,7 +72,7 @@ public class MiniJsonObject
 	
 	public bool GetField(string key, bool fallback)
 	{
-		if(hash.ContainsKey(key))
+		if(hash != null && hash.ContainsKey(key))
 		{
 			// The stored value must be a boxed bool. A string such as "true" fails the cast.
 			return(bool)hash[key];

@@ -202,9 +202,6 @@ public class ObjectPool : MonoBehaviour
                 if (tilePool[i].activeSelf == false)
                 {
                     result = tilePool[i];
- 
-                    // Detaches a reused tile from whatever it was parented to.
-                    result.transform.parent = null;
                 }
             }
             if (result == null)
@@ -214,6 +211,8 @@ public class ObjectPool : MonoBehaviour
 
                 tilePool.Add(result);
             }
+            // Detaches the returned tile from whatever it was parented to.
+            result.transform.parent = null;
 
             result.SetActive(true);
             return result;

@@ -34,6 +34,7 @@ public class Spwaner : MonoBehaviour
     void OnDisable()
     {
         GameControl.OnScorePoint -= OnDistanceCoverd;
+        GameControl.OnStartGame -= OnStartGame;
         GameControl.OnGameOver -= OnGameOver;
         UIController.OnHomeScreen -= OnGameOver;
         Bird.OnBoost -= OnBoost;

@@ -37,8 +37,8 @@ public static class MiniJsonExtensions
 public class MiniJsonCompare : IComparer
 {
 	/// <summary>
-	/// Sorts by "Rapo", largest first. It never returns 0, so equal values both return 1. Both
-	/// objects need an integer "Rapo".
+	/// Sorts by "Rapo", largest first; equal values return 0. Both objects need an integer
+	/// "Rapo".
 	/// </summary>
 	public int Compare( object a, object b)
 	{
@@ -49,7 +49,8 @@ public class MiniJsonCompare : IComparer
 		}
 		else
 		{
-			return 1;
+			return int.Parse((a as Hashtable)["Rapo"].ToString() ) ==
+				int.Parse((b as Hashtable)["Rapo"].ToString() ) ? 0 : 1;
 		}
 	}
 }

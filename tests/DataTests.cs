@@ -23,8 +23,22 @@ public class DataTests
         Assert.Equal(0, json.GetJsonArray("missing").Count);
         Assert.Equal(0, json.GetJsonArray("name").Count);
         Assert.Equal(9, json.GetJsonObject("missing").GetField("x", 9));
+        Assert.Equal(8L, json.GetJsonObject("name").GetField("big", 8L));
+        Assert.True(json.GetJsonObject("name").GetField("on", true));
         Assert.Equal(0, new MiniJsonArray(string.Empty).Count);
         Assert.Equal(0, new MiniJsonArray("not json").Count);
+    }
+
+    [Fact]
+    public void EntriesCompareByRapoLargestFirstAndEqualOnesAsEqual()
+    {
+        var two = new Hashtable { { "Rapo", 2 } };
+        var five = new Hashtable { { "Rapo", "5" } };
+        var compare = new MiniJsonCompare();
+
+        Assert.Equal(-1, compare.Compare(five, two));
+        Assert.Equal(1, compare.Compare(two, five));
+        Assert.Equal(0, compare.Compare(two, new Hashtable { { "Rapo", 2 } }));
     }
 
     [Fact]

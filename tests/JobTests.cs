@@ -115,6 +115,11 @@ public class JobTests
         Play.Do("click Play", "wait 1.2", "click Start", "wait 0.2");
         float ahead = System.Enum.GetNames(typeof(ObjectPool.ITEMS)).SelectMany(GameObject.FindGameObjectsWithTag).Max(o => o.transform.position.x);
         Assert.True(ahead >= Play.Bird.position.x + 9);
+
+        Play.Home();
+        GameControl.instance.GetComponent<Spwaner>().enabled = false;
+        Play.Do("click Play", "wait 1.2", "click Start", "wait 0.2");
+        Assert.Empty(System.Enum.GetNames(typeof(ObjectPool.ITEMS)).SelectMany(GameObject.FindGameObjectsWithTag));
     }
 
     [Fact]
